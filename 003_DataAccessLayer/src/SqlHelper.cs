@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using System.Data.SqlClient;
+using MySqlConnector;
 using FensaTro.ExtensionMethods;
 
 
@@ -15,12 +15,12 @@ namespace DataAccessLayer
         /// null and every call fails on conn.State.
         /// </summary>
         public static string strConnectionString;
-        SqlConnection conn;
+        MySqlConnection conn;
         public SqlHelper()
         {
             if (strConnectionString != null)
             {
-                conn = new SqlConnection(strConnectionString);
+                conn = new MySqlConnection(strConnectionString);
             }
 
         }
@@ -32,7 +32,7 @@ namespace DataAccessLayer
                 if (conn.State == System.Data.ConnectionState.Closed)
                     conn.Open();
 
-                SqlCommand cmd = conn.CreateCommand();
+                MySqlCommand cmd = conn.CreateCommand();
                 // CommandTimeout is in seconds, so 300000 is about 83 hours.
                 cmd.CommandTimeout = 300000;
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -50,7 +50,7 @@ namespace DataAccessLayer
                     // @params gets no direction set, and reading it back later throws.
                     if (outParams != null)
                     {
-                        foreach (SqlParameter prm in cmd.Parameters)
+                        foreach (MySqlParameter prm in cmd.Parameters)
                         {
                             if (outParams.Contains(prm.ParameterName))
                             {
@@ -59,7 +59,7 @@ namespace DataAccessLayer
                         }
                     }
                 }
-                SqlDataReader dr = cmd.ExecuteReader();
+                MySqlDataReader dr = cmd.ExecuteReader();
                 List<T> list = ReaderToList<T>(dr);
                 // Output parameter values are only available once the reader is closed, so this
                 // close must come before the copy-back below.
@@ -93,7 +93,7 @@ namespace DataAccessLayer
                 if (conn.State == System.Data.ConnectionState.Closed)
                     conn.Open();
 
-                SqlCommand cmd = conn.CreateCommand();
+                MySqlCommand cmd = conn.CreateCommand();
                 // Unlike the other calls, this one allows only 120 seconds.
                 cmd.CommandTimeout = 120;
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -108,7 +108,7 @@ namespace DataAccessLayer
                     }
                     if (outParams != null)
                     {
-                        foreach (SqlParameter prm in cmd.Parameters)
+                        foreach (MySqlParameter prm in cmd.Parameters)
                         {
                             if (outParams.Contains(prm.ParameterName))
                             {
@@ -117,7 +117,7 @@ namespace DataAccessLayer
                         }
                     }
                 }
-                SqlDataReader dr = cmd.ExecuteReader();
+                MySqlDataReader dr = cmd.ExecuteReader();
                 foreach (List<object> obj in objList)
                 {
                     ReaderToMultipleList(dr, obj);
@@ -187,7 +187,7 @@ namespace DataAccessLayer
         /// </summary>
         public DataSet GetMultipleResultSets(string strSqlSPName, Dictionary<string, object> @params)
         {
-            SqlCommand cmd = new SqlCommand();
+            MySqlCommand cmd = new MySqlCommand();
             DataSet dsr = null;
 
             try
@@ -211,7 +211,7 @@ namespace DataAccessLayer
                 }
 
                 dsr = new DataSet();
-                SqlDataAdapter clsDataAdapater = new SqlDataAdapter(cmd);
+                MySqlDataAdapter clsDataAdapater = new MySqlDataAdapter(cmd);
                 clsDataAdapater.Fill(dsr);
                 if (dsr != null && dsr.Tables.Count > 0)
                     return dsr;
@@ -236,7 +236,7 @@ namespace DataAccessLayer
         /// </summary>
         public DataTable GetSingleResultSet(string strSqlSPName, Dictionary<string, object> @params)
         {
-            SqlCommand cmd = new SqlCommand();
+            MySqlCommand cmd = new MySqlCommand();
             DataTable dsr = null;
 
             try
@@ -260,7 +260,7 @@ namespace DataAccessLayer
                 }
 
                 dsr = new DataTable();
-                SqlDataAdapter clsDataAdapater = new SqlDataAdapter(cmd);
+                MySqlDataAdapter clsDataAdapater = new MySqlDataAdapter(cmd);
                 clsDataAdapater.Fill(dsr);
                 if (dsr != null && dsr.Rows.Count > 0)
                     return dsr;
@@ -283,9 +283,9 @@ namespace DataAccessLayer
         /// ExecuteNonQuery, which is -1 when SET NOCOUNT is on. No timeout is set, so the default
         /// applies.
         /// </summary>
-        public int ExecuteStoredProcedure(string strSPName, ref Dictionary<string, object> @params, List<string> outParams)
+        public int ExecuteStoredProcedure(string strSPName, ref Dictionary<string, object> @params, List<string> outParams = null)
         {
-            SqlCommand cmd = null;
+            MySqlCommand cmd = null;
             int retVal = 0;
             try
             {
@@ -303,7 +303,7 @@ namespace DataAccessLayer
                     }
                     if (outParams != null)
                     {
-                        foreach (SqlParameter prm in cmd.Parameters)
+                        foreach (MySqlParameter prm in cmd.Parameters)
                         {
                             if (outParams.Contains(prm.ParameterName))
                             {
@@ -346,7 +346,7 @@ namespace DataAccessLayer
                 if (conn.State == System.Data.ConnectionState.Closed)
                     conn.Open();
 
-                SqlCommand cmd = conn.CreateCommand();
+                MySqlCommand cmd = conn.CreateCommand();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = strSPName;
                 cmd.CommandTimeout = 300000;
@@ -359,7 +359,7 @@ namespace DataAccessLayer
                     }
                     if (outParams != null)
                     {
-                        foreach (SqlParameter prm in cmd.Parameters)
+                        foreach (MySqlParameter prm in cmd.Parameters)
                         {
                             if (outParams.Contains(prm.ParameterName))
                             {

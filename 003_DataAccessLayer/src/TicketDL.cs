@@ -132,7 +132,7 @@ namespace DataAccessLayer
             objsigoffList.Add(new SignOFFDetails());
             objEscalateList.Add(new EscalationMap());
             objescalateDetailList.Add(new EscalationDetails());
-            objDocuments.Add(new DocumentManagement.Document());
+            objDocuments.Add(new FensaTro.DocumentManagement.Document());
             objProgressDetails.Add(new ProgressDetails());
             objAssignmentList.Add(new AssignMentDetails());
 

@@ -4,14 +4,14 @@ using System.Reflection;
 
 namespace FensaTro
 {
-    public class ObjectSerilizer
+    public static class ObjectSerilizer
     {
         /// <summary>
         /// Fills each public property of T, in reflection order, from the list at the same position
         /// in lstObj. Each property must be assignable from a List of the runtime type of its first
         /// row.
         /// </summary>
-        public static T ConvertToType<T>(List<List<object>> lstObj)
+        public static T ConvertToType<T>(this List<List<object>> lstObj)
         {
             // T needs a public parameterless constructor; Activator.CreateInstance<T> throws for
             // types without one.

@@ -19,6 +19,7 @@ using FensaTro;
 using PeltabexSupportServicesResponse;
 using FensaTro.HotfixManagement;
 
+using PeltabexSupportServices.App_Code;
 namespace PeltabexSupportServices
 {
     public class HotfixManagementService : IHotfixManagementService

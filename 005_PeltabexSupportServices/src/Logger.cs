@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using System.Data.Entity.Validation;
+using PeltabexSupportServices.App_Code;
 namespace PeltabexSupportServices
 {
     public sealed class Logger

@@ -14,6 +14,7 @@ using FensaTro.ExtensionMethods;
 using FensaTro.Employee;
 
 
+using PeltabexSupportServices.App_Code;
 namespace PeltabexSupportServices
 {
     public class TicketService : ITicketService
