@@ -19,17 +19,19 @@ install() {
 
 stop() {
   for p in nginx fastcgi smtp mariadb; do
-    [ -f $RUN/$p.pid ] && kill "$(cat $RUN/$p.pid)" 2>/dev/null || true
+    [ -f $RUN/$p.pid ] || continue
+    pid=$(cat $RUN/$p.pid)
+    kill "$pid" 2>/dev/null || true
+    for i in $(seq 60); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
     rm -f $RUN/$p.pid
   done
-  sleep 1
 }
 
 start() {
   dotnet build PeltabexSupportServices.slnx -nologo -v q
   stop
   rm -rf $RUN
-  mkdir -p $RUN/mysql $RUN/Maildir $RUN/Documents $RUN/PatchDocuments $RUN/Patches
+  mkdir -p $RUN/mysql $RUN/Maildir/new $RUN/Maildir/cur $RUN/Maildir/tmp $RUN/Documents $RUN/PatchDocuments $RUN/Patches
   mariadb-install-db --user=root --datadir=$RUN/mysql --auth-root-authentication-method=normal > $RUN/mariadb.log 2>&1
   mariadbd --user=root --datadir=$RUN/mysql --socket=$RUN/mysql.sock --port=$DB_PORT \
     --bind-address=127.0.0.1 --pid-file=$RUN/mariadb.pid >> $RUN/mariadb.log 2>&1 &
