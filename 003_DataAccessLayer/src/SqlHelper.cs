@@ -299,7 +299,7 @@ namespace DataAccessLayer
                 {
                     foreach (string key in @params.Keys)
                     {
-                        cmd.Parameters.AddWithValue(key, @params[key]);
+                        cmd.Parameters.AddWithValue(key, @params[key] is DataTable ? DataTableToXml((DataTable)@params[key]) : @params[key]);
                     }
                     if (outParams != null)
                     {
@@ -334,6 +334,19 @@ namespace DataAccessLayer
             }
         }
 
+
+        /// <summary>
+        /// MariaDB has no table-valued parameters, so a DataTable goes as its XML
+        /// (&lt;DocumentElement&gt;&lt;TableName&gt;&lt;Column&gt;…), which the procedure reads with ExtractValue.
+        /// </summary>
+        private static string DataTableToXml(DataTable table)
+        {
+            using (System.IO.StringWriter writer = new System.IO.StringWriter())
+            {
+                table.WriteXml(writer);
+                return writer.ToString();
+            }
+        }
 
         /// <summary>
         /// Same as the overload above, but outParamsSize gives the buffer size for string output
