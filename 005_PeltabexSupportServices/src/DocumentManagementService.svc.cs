@@ -165,9 +165,9 @@ namespace PeltabexSupportServices
                     int iDel = 0;
                     DocumentManagementServiceBL objBL = new DocumentManagementServiceBL();
 
-                    string folder = ConfigurationManager.AppSettings["PatchDocUploadingPath"].Trim() + "\\";
+                    string folder = ConfigurationManager.AppSettings["PatchDocUploadingPath"].Trim() + Path.DirectorySeparatorChar;
                     // Patch files sit one level down, as folder\Patch_Name\File_Name.
-                    path = folder + myObj.Patch_Name.Trim() + "\\" + myObj.File_Name.Trim();
+                    path = folder + myObj.Patch_Name.Trim() + Path.DirectorySeparatorChar + myObj.File_Name.Trim();
 
                     iDel = objBL.RemovePatchDocument(myObj);
 
