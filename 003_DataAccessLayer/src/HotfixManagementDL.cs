@@ -165,8 +165,7 @@ namespace DataAccessLayer
         public List<FensaTro.HotfixManagement.ddlpatch> PatchApproveFilter(FensaTro.HotfixManagement.PatchDetails retVal)
         {
             Dictionary<string, object> dic = new Dictionary<string, object>();
-            // Status_Id is sent as @Emp_Id.
-            dic.Add("@Emp_Id", retVal.Status_Id);
+            dic.Add("@Emp_Id", retVal.Emp_Id);
             return objSqlHelper.GetSingleDataList<FensaTro.HotfixManagement.ddlpatch>("SP_PatchApproveFilter", ref dic);
         }
 

@@ -229,11 +229,11 @@ namespace PeltabexSupportServices
             string StrTemporaryPath = strFilePath + PatchName;
             string StrZippath = strFilePath + strPatchName;
             // Use XmlWriter for writing documents in XML.
-            if (File.Exists(StrTemporaryPath + "\\PeltabexPatch.xml"))
+            if (File.Exists(StrTemporaryPath + Path.DirectorySeparatorChar + "PeltabexPatch.xml"))
             {
-                File.Delete(StrTemporaryPath + "\\PeltabexPatch.xml");
+                File.Delete(StrTemporaryPath + Path.DirectorySeparatorChar + "PeltabexPatch.xml");
             }
-            using (XmlWriter writer = XmlWriter.Create(StrTemporaryPath + "\\PeltabexPatch.xml"))
+            using (XmlWriter writer = XmlWriter.Create(StrTemporaryPath + Path.DirectorySeparatorChar + "PeltabexPatch.xml"))
             {
                 try
                 {
@@ -242,14 +242,14 @@ namespace PeltabexSupportServices
                     string[] textfiles = Directory.GetDirectories(strFilePath + PatchName);
                     string[] files1 = Directory.GetFiles(strFilePath + PatchName);
                     string content1 = string.Join(Environment.NewLine, files1);
-                    if (Directory.Exists(strFilePath + PatchName + "\\Database\\Scripts"))
+                    if (Directory.Exists(strFilePath + PatchName + Path.DirectorySeparatorChar + "Database" + Path.DirectorySeparatorChar + "Scripts"))
                     {
                         writer.WriteStartElement("Database");
-                        string[] sqlFile = Directory.GetFiles(strFilePath + PatchName + "\\Database\\Scripts");
+                        string[] sqlFile = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "Database" + Path.DirectorySeparatorChar + "Scripts");
                         for (int j = 0; j < sqlFile.Length; j++)
                         {
                             writer.WriteStartElement("File");
-                            string gt1 = sqlFile[j].Replace(strFilePath + PatchName + "\\", "");
+                            string gt1 = sqlFile[j].Replace(strFilePath + PatchName + Path.DirectorySeparatorChar, "");
                             string strfilename1 = System.IO.Path.GetFileName(sqlFile[j]);
                             writer.WriteAttributeString("Name", strfilename1);
                             writer.WriteAttributeString("Directory", gt1);
@@ -260,7 +260,7 @@ namespace PeltabexSupportServices
                     writer.WriteStartElement("Application");
                     for (int k = 0; k < textfiles.Length; k++)
                     {
-                        string kt = textfiles[k].ToString().Replace(strFilePath + PatchName + "\\", "");
+                        string kt = textfiles[k].ToString().Replace(strFilePath + PatchName + Path.DirectorySeparatorChar, "");
                         if (kt != "Database")
                         {
                             switch (kt)
@@ -270,12 +270,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "Peltabex");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\Peltabex");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\Peltabex");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -286,7 +286,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\Peltabex\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -300,12 +300,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexEngineering");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexEngineering");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineering");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexEngineering");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineering");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -316,7 +316,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexEngineering\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineering" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -330,12 +330,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexCustomerPortal");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexCustomerPortal");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexCustomerPortal");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexCustomerPortal");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexCustomerPortal");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -346,7 +346,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexCustomerPortal\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexCustomerPortal" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -360,12 +360,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexMarketing");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexMarketing");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketing");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexMarketing");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketing");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -376,7 +376,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexMarketing\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketing" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -390,12 +390,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexSite");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexSite");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSite");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexSite");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSite");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -406,7 +406,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexSite\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSite" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -420,12 +420,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexSales");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexSales");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSales");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexSales");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSales");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -436,7 +436,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexSales\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSales" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -450,12 +450,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexPurchase");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexPurchase");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchase");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexPurchase");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchase");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -466,7 +466,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexPurchase\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchase" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -480,12 +480,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexContracting");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexContracting");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContracting");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexContracting");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContracting");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -496,7 +496,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexContracting\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContracting" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -511,12 +511,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexHRM");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexHRM");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRM");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexHRM");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRM");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -527,7 +527,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexHRM\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRM" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -542,12 +542,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexDashboard");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexDashboard");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboard");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexDashboard");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboard");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -558,7 +558,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexDashboard\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboard" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -573,12 +573,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexWorkflow");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexWorkflow");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexWorkflow");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexWorkflow");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexWorkflow");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -589,7 +589,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexWorkflow\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexWorkflow" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -604,12 +604,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexAccounts");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexAccounts");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccounts");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexAccounts");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccounts");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -620,7 +620,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexAccounts\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccounts" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
                                         }
@@ -633,12 +633,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexPM");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexPM");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPM");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexPM");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPM");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -649,7 +649,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexPM\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPM" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -664,12 +664,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexEmployeePortal");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexEmployeePortal");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEmployeePortal");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexEmployeePortal");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEmployeePortal");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -680,7 +680,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexEmployeePortal\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEmployeePortal" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -695,12 +695,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexReportingService");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexReportingService");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingService");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexReportingService");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingService");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -711,7 +711,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexReportingService\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingService" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -727,12 +727,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -743,7 +743,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -758,12 +758,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexPMServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexPMServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPMServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexPMServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPMServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -774,7 +774,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexPMServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPMServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -789,12 +789,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexAlertServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexAlertServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAlertServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexAlertServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAlertServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -805,7 +805,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexAlertServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAlertServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
                                         }
@@ -818,12 +818,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexHRMServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexHRMServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexHRMServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -834,7 +834,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexHRMServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
                                         }
@@ -847,12 +847,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "WorkFlowServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\WorkFlowServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "WorkFlowServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\WorkFlowServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "WorkFlowServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -863,7 +863,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\WorkFlowServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "WorkFlowServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -877,12 +877,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexHRServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexHRServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexHRServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -893,7 +893,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexHRServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -909,12 +909,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "peltabexsiteservice");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\highrisesiteservice");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "highrisesiteservice");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\highrisesiteservice");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "highrisesiteservice");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -925,7 +925,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\highrisesiteservice\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "highrisesiteservice" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -940,12 +940,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexContractingServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexContractingServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexContractingServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -956,7 +956,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexContractingServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -971,12 +971,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexSalesService");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexSalesService");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesService");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexSalesService");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesService");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -987,7 +987,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexSalesService\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesService" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1002,12 +1002,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexMarketingServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexMarketingServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketingServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexMarketingServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketingServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1018,7 +1018,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexMarketingServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMarketingServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1033,12 +1033,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "Peltabex_SiteMServices");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\Peltabex_SiteMServices");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex_SiteMServices");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\Peltabex_SiteMServices");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex_SiteMServices");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1049,7 +1049,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\Peltabex_SiteMServices\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "Peltabex_SiteMServices" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1064,12 +1064,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexDashboardAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexDashboardAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboardAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexDashboardAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboardAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1080,7 +1080,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexDashboardAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexDashboardAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1095,12 +1095,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexMobileAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexMobileAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMobileAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexMobileAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMobileAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1111,7 +1111,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexMobileAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexMobileAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1125,12 +1125,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexReportingAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexReportingAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexReportingAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1141,7 +1141,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexReportingAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexReportingAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1155,12 +1155,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexAccountAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexAccountAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccountAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexAccountAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccountAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1171,7 +1171,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexAccountAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAccountAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1185,12 +1185,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexEngineeringAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexEngineeringAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineeringAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexEngineeringAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineeringAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1201,7 +1201,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexEngineeringAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexEngineeringAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1215,12 +1215,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexSiteAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexSiteAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSiteAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexSiteAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSiteAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1231,7 +1231,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexSiteAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSiteAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1245,12 +1245,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexContractingAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexContractingAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexContractingAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1261,7 +1261,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexContractingAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexContractingAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1275,12 +1275,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexPurchaseAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexPurchaseAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchaseAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexPurchaseAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchaseAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1291,7 +1291,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexPurchaseAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexPurchaseAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1305,12 +1305,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexHRMAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexHRMAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexHRMAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1321,7 +1321,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexHRMAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexHRMAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1335,12 +1335,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexSalesAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexSalesAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexSalesAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1351,7 +1351,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexSalesAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexSalesAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1365,12 +1365,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1381,7 +1381,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1395,12 +1395,12 @@ namespace PeltabexSupportServices
                                         strfilelist = "";
                                         writer.WriteStartElement("Module");
                                         writer.WriteAttributeString("Title", "PeltabexBankIntegrationAPI");
-                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + "\\PeltabexBankIntegrationAPI");
+                                        string[] modulefiles = Directory.GetFiles(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexBankIntegrationAPI");
                                         for (int b = 0; b < modulefiles.Length; b++)
                                         {
                                             strfilelist = strfilelist + "@" + modulefiles[b];
                                         }
-                                        DirSearch(strFilePath + PatchName + "\\PeltabexBankIntegrationAPI");
+                                        DirSearch(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexBankIntegrationAPI");
                                         string[] strarrayfilelist = new string[0];
                                         strarrayfilelist = strfilelist.Split('@');
                                         for (int a = 0; a < strarrayfilelist.Length; a++)
@@ -1411,7 +1411,7 @@ namespace PeltabexSupportServices
                                                 string dtr = filenamr.Replace(Path.GetFileName(filenamr), "");
                                                 writer.WriteStartElement("File");
                                                 writer.WriteAttributeString("Name", Path.GetFileName(filenamr));
-                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + "\\PeltabexBankIntegrationAPI\\", ""));
+                                                writer.WriteAttributeString("Directory", dtr.Replace(strFilePath + PatchName + Path.DirectorySeparatorChar + "PeltabexBankIntegrationAPI" + Path.DirectorySeparatorChar, ""));
                                                 writer.WriteEndElement();
                                             }
 
@@ -1487,7 +1487,7 @@ namespace PeltabexSupportServices
                     string StrTemporaryPath = System.Configuration.ConfigurationManager.AppSettings["PeltabexPatchUploadPatch"];
                     DirSearch(StrTemporaryPath + Patch_Name);
                     strfilelist = strfilelist.Replace(StrTemporaryPath + Patch_Name, "");
-                    strfilelist = strfilelist.Replace("\\", "/");
+                    strfilelist = strfilelist.Replace(Path.DirectorySeparatorChar.ToString(), "/");
                     objPatchFIleInfo.StrFileInfo = strfilelist;
                     objPatchFIleInfo.lstTokendetails = objBL.lstgetpatchdetails(Patch_Id);
                 }
@@ -1508,14 +1508,14 @@ namespace PeltabexSupportServices
             PatchInfo objPatchFIleInfo = new PatchInfo();
             try
             {
-                string Path1 = FilePath.Replace("/", "\\");
+                string Path1 = FilePath.Replace("/", Path.DirectorySeparatorChar.ToString());
                 string StrTemporaryPath = System.Configuration.ConfigurationManager.AppSettings["PeltabexPatchUploadPatch"];
                 if (Patch_Name != Path.GetFileName(Patch_Name) || Patch_Name == "." || Patch_Name == "..")
                 {
                     throw new ArgumentException("Invalid patch name.");
                 }
-                string strPatchFolder = Path.GetFullPath(StrTemporaryPath + Patch_Name).TrimEnd('\\', '/') + "\\";
-                string strTargetFile = Path.GetFullPath(StrTemporaryPath + Patch_Name + "\\" + Path1);
+                string strPatchFolder = Path.GetFullPath(StrTemporaryPath + Patch_Name).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                string strTargetFile = Path.GetFullPath(StrTemporaryPath + Patch_Name + Path.DirectorySeparatorChar + Path1);
                 if (!strTargetFile.StartsWith(strPatchFolder, StringComparison.OrdinalIgnoreCase))
                 {
                     throw new ArgumentException("File path is outside the patch folder.");
@@ -1523,7 +1523,7 @@ namespace PeltabexSupportServices
                 File.Delete(strTargetFile);
                 DirSearch(StrTemporaryPath + Patch_Name);
                 strfilelist = strfilelist.Replace(StrTemporaryPath + Patch_Name, "");
-                strfilelist = strfilelist.Replace("\\", "/");
+                strfilelist = strfilelist.Replace(Path.DirectorySeparatorChar.ToString(), "/");
                 objPatchFIleInfo.StrFileInfo = strfilelist;
                 objPatchFIleInfo.IsSuccess = true;
                 objPatchFIleInfo.ClientMessage = "Success";
