@@ -7,6 +7,9 @@ using System.Text;
 using System.Text.Json;
 using System.Threading;
 using MySqlConnector;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PeltabexSupportServices.Tests
 {
@@ -28,6 +31,39 @@ namespace PeltabexSupportServices.Tests
             string body = JsonSerializer.Serialize(new { objData = JsonSerializer.Serialize(filter) });
             var content = new StringContent(body, Encoding.UTF8, "application/json");
             return Read(Http.PostAsync($"{BaseUrl}/{service}.svc/{operation}", content).Result);
+        }
+
+        public static void Ok(JsonElement response)
+        {
+            Assert.True(response.GetProperty("IsSuccess").GetBoolean(), response.GetProperty("ClientMessage").GetString());
+        }
+
+        /// <summary>The rows of a list member; a list the service left null has none.</summary>
+        public static List<JsonElement> Rows(JsonElement parent, string name)
+        {
+            JsonElement list = parent.GetProperty(name);
+            return list.ValueKind == JsonValueKind.Null ? new List<JsonElement>() : list.EnumerateArray().ToList();
+        }
+
+        /// <summary>Adds a ticket through SaveTicket and returns its WorkItem_Id and Token_No.</summary>
+        public static (int Id, int Token) NewTicket(int customer = 1, int module = 1, int scType = 21, int contact = 11)
+        {
+            var response = Post("TicketService", "SaveTicket", new
+            {
+                Customer_Id = customer, WorkItem_Id = 0, Module_Id = module, Version = "5.1", WorkItem_Desc = "Invoice print fails",
+                Contact_Id = contact, User_Name = "vik", Reported_By = "Vik", PID = 501, How_Reported = 1, Priority_Id = 1,
+                SCType_Id = scType, Efforts_Assigned = 2.5, Target_Date = "2099-12-31"
+            });
+            Ok(response);
+            string[] data = response.GetProperty("Data").GetString().Split('#');
+            return (int.Parse(data[0].Split('-')[1]), int.Parse(data[1].Split('-')[1]));
+        }
+
+        /// <summary>Send_Remark of the newest alert of a process for a ticket or patch.</summary>
+        public static object AlertResult(int workItem, int process)
+        {
+            return Scalar("SELECT Send_Remark FROM Token_Alert WHERE WorkItem_Id = @w AND Process_Id = @p ORDER BY Item_Id DESC LIMIT 1",
+                ("@w", workItem), ("@p", process));
         }
 
         public static HttpResponseMessage Raw(string service, string pathAndQuery)
