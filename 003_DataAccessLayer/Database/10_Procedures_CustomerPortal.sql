@@ -61,9 +61,10 @@ BEGIN
       AND (Status = 0 OR w.Status = Status)
       AND (IFNULL(Description, '') = '' OR w.WorkItem_Desc LIKE CONCAT('%', Description, '%'));
   CALL SP_Token_Rows(PageIndex, PageSize);
+  SELECT COUNT(*) AS TotalRecordCount FROM tmp_Token;
 END //
 
--- The ticket rows (TicketDetails) of tmp_Token, newest first, one page (PageSize 0: all), then their count.
+-- The ticket rows (TicketDetails) of tmp_Token, newest first, one page (PageSize 0: all).
 CREATE PROCEDURE SP_Token_Rows(IN PageIndex INT, IN PageSize INT)
 BEGIN
   DECLARE v_Limit INT DEFAULT IF(PageSize > 0, PageSize, 1000000);
@@ -83,7 +84,6 @@ BEGIN
   LEFT JOIN Employee_Master e ON e.Emp_Id = w.Assign_To
   ORDER BY w.WorkItem_Id DESC
   LIMIT v_Limit OFFSET v_Offset;
-  SELECT COUNT(*) AS TotalRecordCount FROM tmp_Token;
 END //
 
 -- Eight result sets: ticket, comments, sign-offs, escalation levels, escalations, documents, progress,
@@ -94,19 +94,7 @@ BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmp_Token AS
     SELECT w.WorkItem_Id FROM WorkItem w
     WHERE w.WorkItem_Id = WorkItem_Id AND (Customer_Id = 0 OR w.Customer_Id = Customer_Id) AND w.Is_Deleted = 0;
-  SELECT w.Customer_Id, w.WorkItem_Id, w.Token_No, DATE_FORMAT(w.WI_Date, '%Y-%m-%d %H:%i') AS WI_date, w.Module_Id,
-    w.Version, w.WorkItem_Desc, w.Contact_Id, w.User_Name, w.Reported_By, w.PID, w.Employee_Id, w.How_Reported,
-    w.Priority_Id, w.SCType_Id, sc.Parent_ID AS SCType_Parent_Id, s.Status AS Status_Desc, e.Emp_Name AS Assign_To_Name,
-    m.Module_name, w.Status, c.GUID AS Guid, c.Customer_Name, w.Efforts_Assigned,
-    DATE_FORMAT(w.Target_Date, '%Y-%m-%d') AS Target_Date,
-    (SELECT IFNULL(SUM(t.Time_Spent), 0.00) FROM TimeSheet t WHERE t.WorkItem_Id = w.WorkItem_Id) AS Time_Spent
-  FROM tmp_Token k
-  JOIN WorkItem w ON w.WorkItem_Id = k.WorkItem_Id
-  JOIN Customer_Master c ON c.Customer_Id = w.Customer_Id
-  LEFT JOIN Module_Master m ON m.Module_Id = w.Module_Id
-  LEFT JOIN Status_Master s ON s.Status_Id = w.Status
-  LEFT JOIN SCType_Master sc ON sc.SCType_Id = w.SCType_Id
-  LEFT JOIN Employee_Master e ON e.Emp_Id = w.Assign_To;
+  CALL SP_Token_Rows(1, 0);
   SELECT cm.SrNo, cm.WorkItem_Id AS WI_Id, DATE_FORMAT(cm.Comment_Date, '%Y-%m-%d %H:%i') AS CommentDate,
     cm.Comments, cm.Comment_By
   FROM WorkItem_Comment cm JOIN tmp_Token k ON k.WorkItem_Id = cm.WorkItem_Id ORDER BY cm.SrNo;
@@ -121,11 +109,7 @@ BEGIN
   SELECT es.Level_Id AS Level_id, es.SrNo, DATE_FORMAT(es.Level_Date, '%Y-%m-%d %H:%i') AS LevelDate, es.Comments,
     es.Comment_By
   FROM WorkItem_Escalation es JOIN tmp_Token k ON k.WorkItem_Id = es.WorkItem_Id ORDER BY es.SrNo;
-  SELECT d.Sr_No, d.Entity_Type, d.Entity_Id, d.Remark, d.Original_File_Name, d.Uploaded_File_Name, d.Upload_Date,
-    d.Uploaded_By, d.Status, d.Document_Type, d.Email_SMS_Msg, d.Uploaded_File_Name AS File_Name,
-    CONCAT('DocumentManagementService.svc/DownloadDocument?File_Name=', d.Uploaded_File_Name) AS Virtual_URL
-  FROM Document_Log d JOIN tmp_Token k ON k.WorkItem_Id = d.Entity_Id
-  WHERE d.Entity_Type = 1 ORDER BY d.Sr_No;
+  CALL SP_CP_GetDocuments_WorkItem((SELECT k.WorkItem_Id FROM tmp_Token k), 1);
   SELECT p.WorkItem_Id, DATE_FORMAT(p.Progress_Date, '%Y-%m-%d %H:%i') AS ProgressDate, p.Remark, p.User_Name,
     s.Status
   FROM WorkItem_Progress p JOIN tmp_Token k ON k.WorkItem_Id = p.WorkItem_Id

@@ -34,6 +34,8 @@ namespace PeltabexSupportServices.Tests
             Assert.Equal($"doc-{id}.png", document.GetProperty("File_Name").GetString());
             Assert.EndsWith($"DownloadDocument?File_Name=doc-{id}.png", document.GetProperty("Virtual_URL").GetString());
             Assert.Empty(Rows(Get(Documents, $"getDocuments?Ref_Id={id}&Entity_Type=2"), "lstDocuments"));
+            var single = Post("TicketService", "GetTokenDetails_Single", new { WorkItem_Id = id, Customer_Id = 1, UserName = "vik", Mode = 1 });
+            Assert.Equal(srNo, Assert.Single(Rows(single.GetProperty("lstTicketDetailsSummary"), "lstDocumentList")).GetProperty("Sr_No").GetInt32());
 
             Ok(Post(Documents, "SaveDocument", new { Sr_No = srNo, Entity_Type = 1, Entity_Id = id, Remark = "new remark", Uploaded_File_Name = $"doc-{id}.png" }));
             Assert.Equal("new remark", Assert.Single(Rows(Get(Documents, $"getDocuments?Ref_Id={id}&Entity_Type=1"), "lstDocuments")).GetProperty("Remark").GetString());
