@@ -205,8 +205,20 @@ END //
 
 CREATE PROCEDURE SP_CP_GetMasters_Token(IN WorkItem_Id INT, IN Customer_Id INT)
 BEGIN
+  CALL SP_Customer_Modules(Customer_Id);
+  CALL SP_Customer_Contacts(Customer_Id);
+END //
+
+-- The modules (ModuleDataList) of a customer.
+CREATE PROCEDURE SP_Customer_Modules(IN Customer_Id INT)
+BEGIN
   SELECT m.Module_Id, m.Module_name FROM Module_Master m
   JOIN Customer_Module cm ON cm.Module_Id = m.Module_Id WHERE cm.Customer_Id = Customer_Id ORDER BY m.Module_Id;
+END //
+
+-- The active contacts (ContactList) of a customer.
+CREATE PROCEDURE SP_Customer_Contacts(IN Customer_Id INT)
+BEGIN
   SELECT c.Customer_Id, c.Contact_Id, c.Name, c.Mobile, c.Email FROM Contact_Master c
   WHERE c.Customer_Id = Customer_Id AND c.Status = 1 ORDER BY c.Contact_Id;
 END //

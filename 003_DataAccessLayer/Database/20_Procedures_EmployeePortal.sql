@@ -132,10 +132,8 @@ BEGIN
   SELECT p.Customer_Id, p.PID, p.PID_Name, DATE_FORMAT(p.Valid_From, '%Y-%m-%d') AS Valid_From,
     DATE_FORMAT(p.Valid_Till, '%Y-%m-%d') AS Valid_Till
   FROM PID_Master p WHERE p.Customer_Id = Customer_Id ORDER BY p.PID;
-  SELECT c.Customer_Id, c.Contact_Id, c.Name, c.Mobile, c.Email FROM Contact_Master c
-  WHERE c.Customer_Id = Customer_Id AND c.Status = 1 ORDER BY c.Contact_Id;
-  SELECT m.Module_Id, m.Module_name FROM Module_Master m
-  JOIN Customer_Module cm ON cm.Module_Id = m.Module_Id WHERE cm.Customer_Id = Customer_Id ORDER BY m.Module_Id;
+  CALL SP_Customer_Contacts(Customer_Id);
+  CALL SP_Customer_Modules(Customer_Id);
   SELECT s.Status_Id, s.Status FROM Status_Master s ORDER BY s.Status_Id;
   SELECT e.Emp_Id, e.Emp_Name, e.Status FROM Employee_Master e ORDER BY e.Emp_Name;
   SELECT r.Mode_Id, r.Mode FROM Reporting_Mode r ORDER BY r.Mode_Id;

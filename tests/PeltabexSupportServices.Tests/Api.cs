@@ -22,7 +22,7 @@ namespace PeltabexSupportServices.Tests
 
         public static JsonElement Get(string service, string pathAndQuery)
         {
-            return Read(Http.GetAsync($"{BaseUrl}/{service}.svc/{pathAndQuery}").Result);
+            return Read(Raw(service, pathAndQuery));
         }
 
         /// <summary>Posts the filter as the JSON string objData, the services' request convention.</summary>
