@@ -50,9 +50,15 @@ http {
   access_log off;
   client_body_temp_path $RUN/nginx-body;
   fastcgi_temp_path $RUN/nginx-fastcgi;
+  # Mono's WCF throws outside any handler on a POST without a body and the FastCGI server exits.
+  map "\$request_method:\$content_length:\$http_transfer_encoding" \$post_without_body {
+    default 0;
+    "~^POST:0?:\$" 1;
+  }
   server {
     listen 127.0.0.1:$HTTP_PORT;
     root $SITE;
+    if (\$post_without_body) { return 400; }
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";

@@ -22,7 +22,8 @@ BEGIN
   WHERE c.GUID = GUID;
 END //
 
--- WorkItem_Id 0 adds a ticket with the next token number and sends both back; otherwise updates it.
+-- WorkItem_Id 0 adds a ticket with the next token number and sends both back; otherwise updates the
+-- customer's ticket unless deleted (no row: nothing sent back).
 CREATE PROCEDURE SP_CP_Token_InsertUpdate(IN Customer_Id INT, INOUT WorkItem_Id INT, INOUT Token_No INT,
   IN `Date` VARCHAR(50), IN Module_Id INT, IN Version VARCHAR(50), IN Description VARCHAR(4000), IN Contact_Id INT,
   IN User_Name VARCHAR(100), IN Reported_By VARCHAR(100), IN PID INT, IN Employee_Id INT, IN How_Reported INT,
@@ -42,7 +43,8 @@ BEGIN
       w.Priority_Id = Priority_Id, w.SCType_Id = SCType_Id, w.Efforts_Assigned = Efforts_Assigned,
       w.Target_Date = NULLIF(Target_Date, '')
     WHERE w.WorkItem_Id = WorkItem_Id AND w.Customer_Id = Customer_Id AND w.Is_Deleted = 0;
-    SELECT w.Token_No INTO Token_No FROM WorkItem w WHERE w.WorkItem_Id = WorkItem_Id;
+    SELECT w.Token_No INTO Token_No FROM WorkItem w
+    WHERE w.WorkItem_Id = WorkItem_Id AND w.Customer_Id = Customer_Id AND w.Is_Deleted = 0;
   END IF;
 END //
 

@@ -2,26 +2,27 @@
 DELIMITER //
 
 -- The work-item report over the tickets created up to ToDate that the filters select (0, '' or null
--- leave a filter out; StatusType 1 pending, 2 resolved, 3 closed). Type fills one group per row:
--- 1 counts and 2 ageing per module, 3 categories per module, 4 efforts per employee.
--- Sort_By 'Name' orders the rows by name, anything else by id.
+-- leave a filter out; StatusType 1 pending, 2 resolved, 3 closed; Flag_DordezoPID picks the PID type).
+-- Type fills one group per row: 1 counts and 2 ageing per module, 3 categories per module, 4 efforts per
+-- employee. Sort_By 'Name' orders the rows by name, anything else by id. Then the count of the rows.
 CREATE PROCEDURE SP_WorkItems_Report(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50), IN Customer_Id INT,
   IN Emp_Id INT, IN Module_Id VARCHAR(50), IN SCType_Id VARCHAR(50), IN StatusType INT, IN Type INT,
-  IN Sort_By VARCHAR(50))
+  IN Sort_By VARCHAR(50), IN Flag_DordezoPID INT)
 BEGIN
   DECLARE v_From DATE DEFAULT DATE(FromDate);
   DECLARE v_To DATE DEFAULT DATE_ADD(DATE(ToDate), INTERVAL 1 DAY);
   DECLARE v_Days INT DEFAULT GREATEST(DATEDIFF(v_To, v_From), 1);
   CREATE OR REPLACE TEMPORARY TABLE tmp_Ticket AS
     SELECT w.*, IFNULL(sc.Parent_ID, 0) AS Category_Id FROM WorkItem w
-    LEFT JOIN SCType_Master sc ON sc.SCType_Id = w.SCType_Id
+    LEFT JOIN SCType_Master sc ON sc.SCType_Id = w.SCType_Id LEFT JOIN PID_Master p ON p.PID = w.PID
     WHERE w.Is_Deleted = 0 AND w.WI_Date < v_To
       AND (Customer_Id = 0 OR w.Customer_Id = Customer_Id)
       AND (Emp_Id = 0 OR w.Assign_To = Emp_Id)
       AND (IFNULL(Module_Id, '') IN ('', '0') OR w.Module_Id = Module_Id)
       AND (IFNULL(SCType_Id, '') IN ('', '0') OR w.SCType_Id = SCType_Id OR sc.Parent_ID = SCType_Id)
       AND (IFNULL(StatusType, 0) = 0 OR (StatusType = 1 AND w.Status < 80) OR (StatusType = 2 AND w.Status = 80)
-        OR (StatusType = 3 AND w.Status = 90));
+        OR (StatusType = 3 AND w.Status = 90))
+      AND (IFNULL(Flag_DordezoPID, 0) = 0 OR p.PIDType_Id = Flag_DordezoPID);
   CREATE OR REPLACE TEMPORARY TABLE tmp_Report (Id INT, Remark VARCHAR(100), Opening INT, New INT, Completed INT,
     Closed INT, Pending INT, Average_New INT, Average_Closed INT, Age01 INT, Age02 INT, Age03 INT, Age04 INT,
     RefId INT, RefRemark VARCHAR(100), TG INT, Bug INT, CR INT, Upgrade INT, Others INT, Signed_Off INT, Emp_Id INT,
@@ -75,23 +76,25 @@ BEGIN
   END IF;
   SELECT * FROM tmp_Report r
   ORDER BY IF(Sort_By = 'Name', COALESCE(r.Remark, r.RefRemark, r.Emp_Name), NULL), COALESCE(r.Id, r.RefId, r.Emp_Id);
+  SELECT COUNT(*) AS TotalRecordCount FROM tmp_Report;
 END //
 
 CREATE PROCEDURE SP_WEB_WorkItems_SummaryReport(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50), IN Customer_Id INT,
   IN Emp_Id INT, IN UserName VARCHAR(100), IN HostName VARCHAR(100), IN ReportName VARCHAR(100), IN Type INT,
   IN Sort_By VARCHAR(50), IN Flag_DordezoPID INT)
 BEGIN
-  CALL SP_WorkItems_Report(FromDate, ToDate, Customer_Id, Emp_Id, '', '', 0, Type, Sort_By);
+  CALL SP_WorkItems_Report(FromDate, ToDate, Customer_Id, Emp_Id, '', '', 0, Type, Sort_By, Flag_DordezoPID);
 END //
 
 CREATE PROCEDURE SP_WEB_WorkItems_SummaryReport_DrillDown(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50),
   IN Customer_Id INT, IN Emp_Id INT, IN Module_Id VARCHAR(50), IN SCType_Id VARCHAR(50), IN UserName VARCHAR(100),
   IN HostName VARCHAR(100), IN ReportName VARCHAR(100), IN StatusType INT, IN Type INT)
 BEGIN
-  CALL SP_WorkItems_Report(FromDate, ToDate, Customer_Id, Emp_Id, Module_Id, SCType_Id, StatusType, Type, '');
+  CALL SP_WorkItems_Report(FromDate, ToDate, Customer_Id, Emp_Id, Module_Id, SCType_Id, StatusType, Type, '', 0);
 END //
 
--- Tickets created in the range, counted per module (L1), category (L2) and service-call type (L3).
+-- Tickets created in the range, counted per module (L1), category (L2) and service-call type (L3); then
+-- the count of the rows.
 CREATE PROCEDURE SP_WEB_WorkItems_Levelwise_summary(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50))
 BEGIN
   CREATE OR REPLACE TEMPORARY TABLE tmp_Level (Token_Count INT, L1 VARCHAR(100), L2 VARCHAR(100), L3 VARCHAR(100));
@@ -103,6 +106,7 @@ BEGIN
   WHERE w.Is_Deleted = 0 AND w.WI_Date >= DATE(FromDate) AND w.WI_Date < DATE_ADD(DATE(ToDate), INTERVAL 1 DAY)
   GROUP BY m.Module_name, cat.SC_Type, sc.SC_Type;
   SELECT * FROM tmp_Level ORDER BY L1, L2, L3;
+  SELECT COUNT(*) AS TotalRecordCount FROM tmp_Level;
 END //
 
 -- The employee's assigned open work items (0 leaves the customer or module filter out) with the time

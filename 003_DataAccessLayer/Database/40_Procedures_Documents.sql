@@ -2,7 +2,8 @@
 -- (1: a ticket, 2: a patch) and Entity_Id which one.
 DELIMITER //
 
--- Sr_No 0 adds the document's row and sends its new Sr_No back; otherwise updates that row.
+-- Sr_No 0 adds the document's row and sends its new Sr_No back; otherwise updates that row (an empty
+-- Upload_Date keeps the old one).
 CREATE PROCEDURE SP_Document_Log_InsertUpdate(INOUT Sr_No INT, IN Entity_Type INT, IN Entity_Id INT,
   IN Remark VARCHAR(4000), IN Original_File_Name VARCHAR(500), IN Uploaded_File_Name VARCHAR(500),
   IN Upload_Date VARCHAR(50), IN Uploaded_By VARCHAR(100), IN Status INT, IN Document_Type VARCHAR(100),
@@ -18,18 +19,19 @@ BEGIN
   ELSE
     UPDATE Document_Log d SET d.Entity_Type = Entity_Type, d.Entity_Id = Entity_Id, d.Remark = Remark,
       d.Original_File_Name = Original_File_Name, d.Uploaded_File_Name = Uploaded_File_Name,
-      d.Uploaded_By = Uploaded_By, d.Status = Status, d.Document_Type = Document_Type, d.Comp_Name = Comp_Name,
+      d.Upload_Date = COALESCE(NULLIF(Upload_Date, ''), d.Upload_Date), d.Uploaded_By = Uploaded_By, d.Status = Status, d.Document_Type = Document_Type, d.Comp_Name = Comp_Name,
       d.Email_SMS_Msg = Email_SMS_Msg
     WHERE d.Sr_No = Sr_No;
   END IF;
 END //
 
--- The documents of one entity and type; File_Name is the stored name, Virtual_URL downloads it.
+-- The documents of one entity and type; File_Name is the stored name, Virtual_URL downloads a ticket's.
 CREATE PROCEDURE SP_CP_GetDocuments_WorkItem(IN WorkItem_Id INT, IN Ref_Type INT)
 BEGIN
   SELECT d.Sr_No, d.Entity_Type, d.Entity_Id, d.Remark, d.Original_File_Name, d.Uploaded_File_Name, d.Upload_Date,
     d.Uploaded_By, d.Status, d.Document_Type, d.Email_SMS_Msg, d.Uploaded_File_Name AS File_Name,
-    CONCAT('DocumentManagementService.svc/DownloadDocument?File_Name=', d.Uploaded_File_Name) AS Virtual_URL
+    IF(d.Entity_Type = 1, CONCAT('DocumentManagementService.svc/DownloadDocument?File_Name=', d.Uploaded_File_Name),
+      NULL) AS Virtual_URL
   FROM Document_Log d WHERE d.Entity_Id = WorkItem_Id AND d.Entity_Type = Ref_Type ORDER BY d.Sr_No;
 END //
 

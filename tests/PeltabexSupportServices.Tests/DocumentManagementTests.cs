@@ -37,17 +37,25 @@ namespace PeltabexSupportServices.Tests
             var single = Post("TicketService", "GetTokenDetails_Single", new { WorkItem_Id = id, Customer_Id = 1, UserName = "vik", Mode = 1 });
             Assert.Equal(srNo, Assert.Single(Rows(single.GetProperty("lstTicketDetailsSummary"), "lstDocumentList")).GetProperty("Sr_No").GetInt32());
 
-            Ok(Post(Documents, "SaveDocument", new { Sr_No = srNo, Entity_Type = 1, Entity_Id = id, Remark = "new remark", Uploaded_File_Name = $"doc-{id}.png" }));
-            Assert.Equal("new remark", Assert.Single(Rows(Get(Documents, $"getDocuments?Ref_Id={id}&Entity_Type=1"), "lstDocuments")).GetProperty("Remark").GetString());
+            foreach (string date in new[] { "2026-05-04 10:00", "" })
+            {
+                Ok(Post(Documents, "SaveDocument", new { Sr_No = srNo, Entity_Type = 1, Entity_Id = id, Remark = "new remark", Uploaded_File_Name = $"doc-{id}.png",
+                    Upload_Date = date }));
+                var updated = Assert.Single(Rows(Get(Documents, $"getDocuments?Ref_Id={id}&Entity_Type=1"), "lstDocuments"));
+                Assert.Equal("new remark", updated.GetProperty("Remark").GetString());
+                Assert.Equal("2026-05-04 10:00", updated.GetProperty("Upload_Date").GetString());
+            }
         }
 
         [Fact]
-        public void getPatchDocuments_lists_the_documents_of_a_patch()
+        public void getPatchDocuments_lists_the_documents_of_a_patch_with_no_download_link()
         {
             int srNo = Save(2, 4242, "release-notes.pdf");
             var response = Get(Documents, "getPatchDocuments?Ref_Id=4242&Entity_Type=2");
             Ok(response);
-            Assert.Equal(srNo, Assert.Single(Rows(response, "lstDocuments")).GetProperty("Sr_No").GetInt32());
+            var document = Assert.Single(Rows(response, "lstDocuments"));
+            Assert.Equal(srNo, document.GetProperty("Sr_No").GetInt32());
+            Assert.Equal(JsonValueKind.Null, document.GetProperty("Virtual_URL").ValueKind);
         }
 
         [Fact]

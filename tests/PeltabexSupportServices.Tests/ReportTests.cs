@@ -12,11 +12,13 @@ namespace PeltabexSupportServices.Tests
         const string Ticket = "TicketService";
         static readonly string Today = DateTime.Now.ToString("yyyy-MM-dd");
 
-        static JsonElement Report(int type, int module = 0, string operation = "WorkItems_SummaryReport", int statusType = 0, string scType = "")
+        static JsonElement Report(int type, int module = 0, string operation = "WorkItems_SummaryReport", int statusType = 0, string scType = "",
+            int pidType = 0)
         {
             var response = Post(Ticket, operation, new { FromDate = Today, ToDate = Today, Customer_Id = 1, Emp_Id = 0, Type = type,
-                Sort_By = "Id", Module_Id = module.ToString(), SCType_Id = scType, StatusType = statusType });
+                Sort_By = "Id", Module_Id = module.ToString(), SCType_Id = scType, StatusType = statusType, Flag_DordezoPID = pidType });
             Ok(response);
+            Assert.Equal(Rows(response, "lstWorkItemsSummaryReport").Count, response.GetProperty("TotalRecordCount").GetInt32());
             return Rows(response, "lstWorkItemsSummaryReport").FirstOrDefault(r =>
                 r.GetProperty(type == 3 ? "RefId" : "Id").GetInt32() == (module == 0 ? 1 : module));
         }
@@ -24,12 +26,13 @@ namespace PeltabexSupportServices.Tests
         static int Count(JsonElement row, string name) => row.ValueKind == JsonValueKind.Undefined ? 0 : row.GetProperty(name).GetInt32();
 
         [Fact]
-        public void WorkItems_SummaryReport_counts_a_new_ticket_of_the_module()
+        public void WorkItems_SummaryReport_counts_a_new_ticket_of_the_module_and_of_its_PID_type_only()
         {
-            int before = Count(Report(1), "New");
+            int before = Count(Report(1), "New"), ofType1 = Count(Report(1, pidType: 1), "New"), ofType2 = Count(Report(1, pidType: 2), "New");
             NewTicket();
             var row = Report(1);
             Assert.Equal(before + 1, row.GetProperty("New").GetInt32());
+            Assert.Equal((ofType1 + 1, ofType2), (Count(Report(1, pidType: 1), "New"), Count(Report(1, pidType: 2), "New")));
             Assert.Equal("Peltabex", row.GetProperty("Remark").GetString());
             Assert.Equal(row.GetProperty("Opening").GetInt32() + row.GetProperty("New").GetInt32() - row.GetProperty("Closed").GetInt32(),
                 row.GetProperty("Pending").GetInt32());
@@ -69,6 +72,8 @@ namespace PeltabexSupportServices.Tests
         [Fact]
         public void WorkItems_Levelwise_Summary_counts_a_new_ticket_under_its_levels()
         {
+            var levels = Post(Ticket, "WorkItems_Levelwise_Summary", new { FromDate = Today, ToDate = Today });
+            Assert.Equal(Rows(levels, "lstWorkItemsLevelwiseSummary").Count, levels.GetProperty("TotalRecordCount").GetInt32());
             Func<int> count = () => Rows(Post(Ticket, "WorkItems_Levelwise_Summary", new { FromDate = Today, ToDate = Today }), "lstWorkItemsLevelwiseSummary")
                 .Where(r => r.GetProperty("L1").GetString() == "Peltabex" && r.GetProperty("L2").GetString() == "Upgrade"
                     && r.GetProperty("L3").GetString() == "Version upgrade")

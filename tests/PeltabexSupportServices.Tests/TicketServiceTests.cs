@@ -73,7 +73,7 @@ namespace PeltabexSupportServices.Tests
         }
 
         [Fact]
-        public void SaveTicket_with_an_id_updates_that_ticket_and_keeps_its_token()
+        public void SaveTicket_with_an_id_updates_only_the_customers_own_live_ticket_and_keeps_its_token()
         {
             var (id, token) = NewTicket();
             var response = Post(Ticket, "SaveTicket", new { Customer_Id = 1, WorkItem_Id = id, Module_Id = 2, WorkItem_Desc = "Payslip totals wrong",
@@ -83,6 +83,13 @@ namespace PeltabexSupportServices.Tests
             var row = Listed(id).Value;
             Assert.Equal("Payslip totals wrong", row.GetProperty("WorkItem_Desc").GetString());
             Assert.Equal("PeltabexHRM", row.GetProperty("Module_name").GetString());
+
+            var otherCustomer = Post(Ticket, "SaveTicket", new { Customer_Id = 2, WorkItem_Id = id, Module_Id = 1, WorkItem_Desc = "not mine", Contact_Id = 21 });
+            Assert.False(otherCustomer.GetProperty("IsSuccess").GetBoolean());
+            Assert.DoesNotContain(token.ToString(), otherCustomer.GetProperty("Data").GetString() ?? "");
+            Ok(Change("DeleteToken", id));
+            Assert.False(Post(Ticket, "SaveTicket", new { Customer_Id = 1, WorkItem_Id = id, Module_Id = 1, WorkItem_Desc = "deleted" }).GetProperty("IsSuccess").GetBoolean());
+            Assert.Equal("Payslip totals wrong", Scalar("SELECT WorkItem_Desc FROM WorkItem WHERE WorkItem_Id = @w", ("@w", id)));
         }
 
         [Fact]
