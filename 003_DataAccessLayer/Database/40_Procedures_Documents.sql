@@ -19,8 +19,8 @@ BEGIN
   ELSE
     UPDATE Document_Log d SET d.Entity_Type = Entity_Type, d.Entity_Id = Entity_Id, d.Remark = Remark,
       d.Original_File_Name = Original_File_Name, d.Uploaded_File_Name = Uploaded_File_Name,
-      d.Upload_Date = COALESCE(NULLIF(Upload_Date, ''), d.Upload_Date), d.Uploaded_By = Uploaded_By, d.Status = Status, d.Document_Type = Document_Type, d.Comp_Name = Comp_Name,
-      d.Email_SMS_Msg = Email_SMS_Msg
+      d.Upload_Date = COALESCE(NULLIF(Upload_Date, ''), d.Upload_Date), d.Uploaded_By = Uploaded_By, d.Status = Status,
+      d.Document_Type = Document_Type, d.Comp_Name = Comp_Name, d.Email_SMS_Msg = Email_SMS_Msg
     WHERE d.Sr_No = Sr_No;
   END IF;
 END //

@@ -72,12 +72,15 @@ namespace PeltabexSupportServices.Tests
         [Fact]
         public void WorkItems_Levelwise_Summary_counts_a_new_ticket_under_its_levels()
         {
-            var levels = Post(Ticket, "WorkItems_Levelwise_Summary", new { FromDate = Today, ToDate = Today });
-            Assert.Equal(Rows(levels, "lstWorkItemsLevelwiseSummary").Count, levels.GetProperty("TotalRecordCount").GetInt32());
-            Func<int> count = () => Rows(Post(Ticket, "WorkItems_Levelwise_Summary", new { FromDate = Today, ToDate = Today }), "lstWorkItemsLevelwiseSummary")
-                .Where(r => r.GetProperty("L1").GetString() == "Peltabex" && r.GetProperty("L2").GetString() == "Upgrade"
-                    && r.GetProperty("L3").GetString() == "Version upgrade")
-                .Select(r => r.GetProperty("Token_Count").GetInt32()).SingleOrDefault();
+            Func<int> count = () =>
+            {
+                var levels = Post(Ticket, "WorkItems_Levelwise_Summary", new { FromDate = Today, ToDate = Today });
+                var rows = Rows(levels, "lstWorkItemsLevelwiseSummary");
+                Assert.Equal(rows.Count, levels.GetProperty("TotalRecordCount").GetInt32());
+                return rows.Where(r => r.GetProperty("L1").GetString() == "Peltabex" && r.GetProperty("L2").GetString() == "Upgrade"
+                        && r.GetProperty("L3").GetString() == "Version upgrade")
+                    .Select(r => r.GetProperty("Token_Count").GetInt32()).SingleOrDefault();
+            };
             int before = count();
             NewTicket(scType: 41);
             Assert.Equal(before + 1, count());
