@@ -58,20 +58,24 @@ namespace PeltabexSupportServices.App_Code
             string LogdtPath = Path.Combine(HostingEnvironment.ApplicationPhysicalPath, "AppLog", StrDate + " LogHR.log");
             // Each entry is one line: the time, " __ ", then the type name, " : " and the content,
             // such as "Exception : Timeout".
-            string logMsg = string.Format("{0:yyyy-MM-dd hh:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
+            string logMsg = string.Format("{0:yyyy-MM-dd HH:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
 
-            if (!File.Exists(LogdtPath))
+            // One writer at a time: concurrent requests share the day's file.
+            lock (padlock)
             {
-                using (StreamWriter sw = File.CreateText(LogdtPath))
+                if (!File.Exists(LogdtPath))
                 {
-                    sw.WriteLine(logMsg);
+                    using (StreamWriter sw = File.CreateText(LogdtPath))
+                    {
+                        sw.WriteLine(logMsg);
+                    }
                 }
-            }
-            else
-            {
-                using (StreamWriter sw = File.AppendText(LogdtPath))
+                else
                 {
-                    sw.WriteLine(logMsg);
+                    using (StreamWriter sw = File.AppendText(LogdtPath))
+                    {
+                        sw.WriteLine(logMsg);
+                    }
                 }
             }
 

@@ -24,6 +24,7 @@ namespace PeltabexSupportServices
 {
     public class HotfixManagementService : IHotfixManagementService
     {
+        [ThreadStatic]
         public static string strfilelist;
 
         public HotfixManagementService()
@@ -69,7 +70,10 @@ namespace PeltabexSupportServices
             }
             catch (Exception ex)
             {
-                objBL.TokenAlertUpdate(Convert.ToInt32(dtEmailData.Rows[0]["Item_Id"]), ex.Message, Username);
+                if (dtEmailData != null && dtEmailData.Rows.Count > 0)
+                {
+                    objBL.TokenAlertUpdate(Convert.ToInt32(dtEmailData.Rows[0]["Item_Id"]), ex.Message, Username);
+                }
             }
            
         }
@@ -87,7 +91,7 @@ namespace PeltabexSupportServices
                     HotfixManagementBL objBL = new HotfixManagementBL();
                     _res = objBL.PatchInsertUpdate(oData);
                     TicketBL objEmailBL = new TicketBL();
-                    if (oData.Mode == 2)
+                    if (oData.Mode == 2 && !string.IsNullOrEmpty(_res))
                     {
                         PatchUpload(oData.Patch_Name);
                         EmailFilters objEmailFilters = new EmailFilters();
@@ -225,6 +229,10 @@ namespace PeltabexSupportServices
         public void PatchUpload(string PatchName)
         {
             string strFilePath = System.Configuration.ConfigurationManager.AppSettings["PeltabexPatchUploadPatch"];
+            if (PatchName != Path.GetFileName(PatchName) || PatchName == "." || PatchName == "..")
+            {
+                throw new ArgumentException("Invalid patch name.");
+            }
             string strPatchName = PatchName + ".zip";
             string StrTemporaryPath = strFilePath + PatchName;
             string StrZippath = strFilePath + strPatchName;
@@ -1428,6 +1436,7 @@ namespace PeltabexSupportServices
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
 

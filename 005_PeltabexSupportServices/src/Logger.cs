@@ -50,19 +50,23 @@ namespace PeltabexSupportServices
             // One file per local calendar day, named "yyyy-MM-dd LogSupport.log", so entries move
             // to a new file when the date changes.
             string filePath = System.IO.Path.Combine(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath, "AppLog", String.Format("{0:yyyy-MM-dd}", DateTime.Now) + " LogSupport.log");
-            string str = String.Format("{0:yyyy-MM-dd hh:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
-            if (!File.Exists(filePath))
+            string str = String.Format("{0:yyyy-MM-dd HH:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
+            // One writer at a time: concurrent requests share the day's file.
+            lock (padlock)
             {
-                using (StreamWriter sw = File.CreateText(filePath))
+                if (!File.Exists(filePath))
                 {
-                    sw.WriteLine(str);
+                    using (StreamWriter sw = File.CreateText(filePath))
+                    {
+                        sw.WriteLine(str);
+                    }
                 }
-            }
-            else
-            {
-                using (StreamWriter sw = File.AppendText(filePath))
+                else
                 {
-                    sw.WriteLine(str);
+                    using (StreamWriter sw = File.AppendText(filePath))
+                    {
+                        sw.WriteLine(str);
+                    }
                 }
             }
         }

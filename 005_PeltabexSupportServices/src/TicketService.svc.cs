@@ -540,22 +540,25 @@ namespace PeltabexSupportServices
                         response.Data = "Progress_ID-" + data[1] + "#Message -" + data[2];
                     }
 
-                    EmailFilters emailDetails = new EmailFilters();
-                    TicketBL blLayer1 = new TicketBL();
-                    emailDetails.WorkItem_Id = filter.WorkItem_Id;
-                    if (filter.WorkItem_Status_Id == 80)
+                    if (response.IsSuccess)
                     {
-                        emailDetails.Process_Id = 7;
+                        EmailFilters emailDetails = new EmailFilters();
+                        TicketBL blLayer1 = new TicketBL();
+                        emailDetails.WorkItem_Id = filter.WorkItem_Id;
+                        if (filter.WorkItem_Status_Id == 80)
+                        {
+                            emailDetails.Process_Id = 7;
+                        }
+                        else
+                        {
+                            emailDetails.Process_Id = 3;
+                        }
+                        emailDetails.Ref_Id = Convert.ToInt32(data[1]);
+                        emailDetails.Email_From = "support@dordezo.example";
+                        emailDetails.UserName = filter.User_Name;
+                        DataTable dtemailData = blLayer1.EmailTokenAlert(emailDetails);
+                        SendEmail(dtemailData, filter.User_Name);
                     }
-                    else
-                    {
-                        emailDetails.Process_Id = 3;
-                    }
-                    emailDetails.Ref_Id = Convert.ToInt32(data[1]);
-                    emailDetails.Email_From = "support@dordezo.example";
-                    emailDetails.UserName = filter.User_Name;
-                    DataTable dtemailData = blLayer1.EmailTokenAlert(emailDetails);
-                    SendEmail(dtemailData, filter.User_Name);
                 }
             }
             catch (Exception e)
@@ -766,7 +769,10 @@ namespace PeltabexSupportServices
             }
             catch (Exception e)
             {
-                bLayer.TokenAlertUpdate(Convert.ToInt32(dtEmailData.Rows[0]["Item_Id"]), e.Message,Username);
+                if (dtEmailData != null && dtEmailData.Rows.Count > 0)
+                {
+                    bLayer.TokenAlertUpdate(Convert.ToInt32(dtEmailData.Rows[0]["Item_Id"]), e.Message,Username);
+                }
             }
         }
 

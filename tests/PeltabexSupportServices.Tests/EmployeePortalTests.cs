@@ -120,6 +120,7 @@ namespace PeltabexSupportServices.Tests
             var missing = Progress(999999, 30);
             Assert.False(missing.GetProperty("IsSuccess").GetBoolean());
             Assert.Equal("Ticket not found.", missing.GetProperty("ClientMessage").GetString());
+            Assert.Null(AlertResult(999999, 3));
         }
 
         [Fact]

@@ -199,12 +199,16 @@ namespace PeltabexSupportServices.Tests
         }
 
         [Fact]
-        public void PatchDelete_takes_the_patch_out_of_the_list_and_a_second_delete_fails()
+        public void PatchDelete_takes_the_patch_out_of_the_list_and_a_second_delete_or_a_submit_fails()
         {
-            var (id, _) = NewPatch();
+            var (id, name) = NewPatch();
             Ok(Post(Hotfix, "PatchDelete", new { Patch_Id = id, Employee_Id = 101 }));
             Assert.DoesNotContain(Rows(Post(Hotfix, "GetPatchList", new { Status_Id = 0, Emp_Id = 0 }), "lstPatch"), p => p.GetProperty("Patch_Id").GetInt32() == id);
             Assert.False(Post(Hotfix, "PatchDelete", new { Patch_Id = id, Employee_Id = 101 }).GetProperty("IsSuccess").GetBoolean());
+
+            Assert.False(Submit(id, name).GetProperty("IsSuccess").GetBoolean());
+            Assert.False(File.Exists(Path.Combine(PatchFolder, name + ".zip")));
+            Assert.Null(AlertResult(id, 10));
         }
     }
 }

@@ -1,28 +1,31 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 namespace FensaTro.ExtensionMethods
 {
     public static class ListExtension
     {
         /// <summary>
-        /// One counter shared by every list of every element type; the last value set wins for all
-        /// callers and threads.
+        /// Each list's own count, kept for as long as the list lives, so requests on other threads
+        /// don't see it.
         /// </summary>
-        private static int _cnt = 0;
+        private static readonly ConditionalWeakTable<object, object> _cnt = new ConditionalWeakTable<object, object>();
 
         /// <summary>
-        /// The list argument is ignored, so the count is not tied to this list instance.
+        /// Stores the count on this list instance.
         /// </summary>
         public static void setTotalRecordCount<T>(this List<T> list, int value)
         {
-            _cnt = value;
+            _cnt.Remove(list);
+            _cnt.Add(list, value);
         }
 
         /// <summary>
-        /// Returns the last count set on any list, or 0 if none has been set since the type loaded.
+        /// Returns the count set on this list, or 0 if none has been set.
         /// </summary>
         public static int getTotalRecordCount<T>(this List<T> list)
         {
-            return _cnt;
+            object value;
+            return _cnt.TryGetValue(list, out value) ? (int)value : 0;
         }
     }
 
